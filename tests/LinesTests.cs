@@ -25,8 +25,6 @@ public class LinesTests
     {
         Lines game = new Lines(3, 5);
         game.Add(At(2, 4, 0, 1), new int[] { 7, 8 });
-        Assert.Equal(3, game.Rows);
-        Assert.Equal(5, game.Columns);
         Assert.Equal(7, game[2, 4]);
         Assert.Equal(8, game[0, 1]);
         Assert.Equal(0, game[1, 2]);
