@@ -189,13 +189,13 @@ namespace Lines_Palm
 		private Point[] GoingTo(int row, int column)
 		{
 			ArrayList siguientes = new ArrayList(4), ptosCiclo;
-			int[,] hijos = new int[table.GetLength(0),table.GetLength(1)];
+			int[,] distance = new int[table.GetLength(0),table.GetLength(1)];
 			bool llego = false;
 
-			// hijos holds BFS distance plus one: the start is 1 and 0 means unvisited. Only empty
+			// distance holds BFS distance plus one: the start is 1 and 0 means unvisited. Only empty
 			// cells are entered, so an occupied target (including the active cell itself) is never
 			// reached and yields an empty path.
-			hijos[active.Y, active.X] = 1;
+			distance[active.Y, active.X] = 1;
 			siguientes.Add(new Point(active.X, active.Y));
 			//seguir el trabajo
 			do
@@ -205,11 +205,11 @@ namespace Lines_Palm
 					for (int j = 0; j < 4; j++)
 						if (Inside(p.Y + direction[j].Y, p.X + direction[j].X) &&
                             table[p.Y + direction[j].Y, p.X + direction[j].X] == 0 && 
-                            hijos[p.Y + direction[j].Y, p.X + direction[j].X] == 0)
+                            distance[p.Y + direction[j].Y, p.X + direction[j].X] == 0)
 						{
 							if (p.Y + direction[j].Y == row && p.X + direction[j].X == column)
 								llego = true;
-							hijos[p.Y + direction[j].Y, p.X + direction[j].X] = hijos[p.Y, p.X]+1;
+							distance[p.Y + direction[j].Y, p.X + direction[j].X] = distance[p.Y, p.X]+1;
 							ptosCiclo.Add(new Point(p.X + direction[j].X, p.Y + direction[j].Y));
 						}
 				siguientes = ptosCiclo;
@@ -219,7 +219,7 @@ namespace Lines_Palm
 				return new Point[] {};
 
             // formar el camino resultado
-            Point[] result = new Point[hijos[row, column]];
+            Point[] result = new Point[distance[row, column]];
             result[result.Length - 1] = new Point(column, row);
             Point from = new Point(column, row);
             // Each cell walks back to any neighbour whose value is one lower, which always leads
@@ -227,7 +227,7 @@ namespace Lines_Palm
             for (int i = result.Length - 2; i >= 0; i--)
                 for (int j = 0; j < 4; j++)
                     if (Inside(from.Y + direction[j].Y, from.X + direction[j].X) &&
-                        hijos[from.Y + direction[j].Y, from.X + direction[j].X] == hijos[from.Y, from.X] - 1)
+                        distance[from.Y + direction[j].Y, from.X + direction[j].X] == distance[from.Y, from.X] - 1)
                     {
                         result[i] = new Point(from.X + direction[j].X, from.Y + direction[j].Y);
                         from = result[i];
